@@ -185,7 +185,7 @@ namespace Telnorel
                 // runProcess sets the working directory to usercode. Outside the b4j mode it
                 // compiles against android.jar at language level 1.7. -Xmaxerrs 1 stops after the
                 // first error, and -J-Xmx512m sets the compiler JVM's heap.
-                p.StartInfo.Arguments = @"-d bin\classes" + (LibraryCompiler.Form1.b4j? " " :  " -bootclasspath " + quote(androidjar) + " -target 1.7 -source 1.7") + 
+                p.StartInfo.Arguments = "-d " + quote(@"bin\classes") + (LibraryCompiler.Form1.b4j? " " :  " -bootclasspath " + quote(androidjar) + " -target 1.7 -source 1.7") + 
                        " -Xmaxerrs 1 -Xlint:none " +
                        " -J-Xmx512m  -version -encoding UTF-8 -sourcepath src -cp " + createClassPath() + 
                        " " + createJavaFiles();
