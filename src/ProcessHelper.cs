@@ -298,7 +298,7 @@ namespace Telnorel
                             FileInfo fi = new FileInfo(Path.Combine(parent, f));
                             entry.Size = fi.Length;
                             if (fi.IsReadOnly)
-                                entry.ExternalFileAttributes = 1;
+                                entry.ExternalFileAttributes = (int)FileAttributes.ReadOnly;
                             entry.DateTime = DateTime.Now;
                             zs.PutNextEntry(entry);
                             using (FileStream fileStream = File.OpenRead(Path.Combine(parent, f)))
