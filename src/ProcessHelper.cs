@@ -204,7 +204,6 @@ namespace Telnorel
             }
             public ProcessResult Run()
             {
-                ProcessResult r = new ProcessResult();
                 Process p = new Process();
                 string ignore = "";
                 if (ignoreString != null && ignoreString.Length > 0)
@@ -215,9 +214,7 @@ namespace Telnorel
                 p.StartInfo.Arguments = "-doclet BADoclet -docletpath " + quote(Application.StartupPath) + (LibraryCompiler.Form1.b4j? " " : " -bootclasspath " + quote(androidjar)) + " -classpath " +
                     CompileCode.createClassPath() + " -sourcepath src -b4atarget " + quote(Path.Combine(additionalLibsFolder, libraryName + ".xml")) +
                 ignore + " " + CompileCode.createJavaFiles();
-                       r = runProcess(p, true);
-                    
-                return r;
+                return runProcess(p, true);
             }
         }
         internal class CreateLibraryJar : ProcessRunner
