@@ -86,15 +86,13 @@ namespace Telnorel
         }
         private static void collectJavaFiles(string basePath, List<string> files)
         {
+            foreach (string f in Directory.GetFiles(basePath, "*.java"))
             {
-                foreach (string f in Directory.GetFiles(basePath, "*.java"))
-                {
-                    files.Add(f);
-                }
+                files.Add(f);
             }
-            foreach (string f in Directory.GetDirectories(basePath))
+            foreach (string sub in Directory.GetDirectories(basePath))
             {
-                collectJavaFiles(f, files);
+                collectJavaFiles(sub, files);
             }
         }
         internal interface ProcessRunner
