@@ -26,7 +26,7 @@ namespace Telnorel
         /// Returns the 8.3 short form of a path (a form like C:\PROGRA~1\...) in a 256-char buffer,
         /// cut at the first NUL. With throwError set, a space left in the short form throws.
         /// </summary>
-        public static string shortPath(string longpath, bool throwError)
+        public static string getShortPath(string longpath, bool throwError)
         {
             char[] shortpath = new char[256];
             GetShortPathName(longpath, shortpath, shortpath.Length);
@@ -330,7 +330,7 @@ namespace Telnorel
         internal static ProcessResult runProcess(Process p, bool listenToOutput)
         {
             // The short form keeps the working directory free of spaces.
-            p.StartInfo.WorkingDirectory = shortPath(usercode, false);
+            p.StartInfo.WorkingDirectory = getShortPath(usercode, false);
             p.StartInfo.UseShellExecute = false;
             p.StartInfo.StandardOutputEncoding = Encoding.UTF8;
             if (listenToOutput)

@@ -1,4 +1,4 @@
-/* Stand-in for Windows' kernel32.dll: GetShortPathName only, for ProcessHelper.shortPath under Mono. */
+/* Stand-in for Windows' kernel32.dll: GetShortPathName only, for ProcessHelper.getShortPath under Mono. */
 #include <string.h>
 #include <sys/stat.h>
 
